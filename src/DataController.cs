@@ -167,7 +167,7 @@ public class DataController {
     }
 
     public void setPlayer(){
-        pData.Save ();
+        GetPlayer(ActiveCharIndex).Save ();
     }
 
     public void SetPlayCount(){

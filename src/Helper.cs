@@ -247,7 +247,7 @@ public class helper : MonoBehaviour {
 
 	/// <summary>
 	/// Treats p1-p2 as an infinite line and moves vector_perp to the origin. It is a discriminant
-	/// test where 25*dr² - D² must be positive, so tangency returns false.
+	/// test where radius²*dr² - D² must be positive, so tangency returns false.
 	/// </summary>
 	public static bool did_line_intersect_circle(Vector2 p1, Vector2 p2, float radius, Vector2 vector_perp)
 	{
@@ -261,7 +261,7 @@ public class helper : MonoBehaviour {
 
 		float dr = Mathf.Sqrt(dx * dx + dy * dy);
 		float D = p1.x * p2.y - p2.x * p1.y;
-		return 25f * (dr * dr) - D * D > 0;
+		return radius * radius * (dr * dr) - D * D > 0;
 	}
 
 	#endregion
