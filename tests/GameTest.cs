@@ -35,12 +35,26 @@ public abstract class GameTest : IDisposable
 
 	protected static void Run(float seconds) { Loop.Run(seconds); }
 
+	/// <summary>Types a command of the start, as its user does.</summary>
+	protected static void Do(string command) { Program.Command(command); }
+
+	/// <summary>Loads the menu scene, as the splash does, and waits until the menu has come in.</summary>
+	protected static void LoadMenu()
+	{
+		Scenes.Register();
+		Application.LoadLevel(1);
+		Run(2f);
+	}
+
+	protected static T State<T>() where T : BasicGameState { return Game.instance.GetComponent<T>(); }
+
 	protected static void Click(GameObject go) { UICamera.Notify(go, "OnClick", null); }
 
+	/// <summary>The object at the path under any active object, active or not.</summary>
 	protected static GameObject Find(string path)
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)) as Transform[]) {
-			Transform found = t.parent == null ? t.Find(path) : null;
+			Transform found = t.Find(path);
 			if (found != null) return found.gameObject;
 		}
 		return null;
