@@ -50,11 +50,11 @@ public abstract class GameTest : IDisposable
 
 	protected static void Click(GameObject go) { UICamera.Notify(go, "OnClick", null); }
 
-	/// <summary>The object at the path under any active object, active or not.</summary>
+	/// <summary>The active object so named, or the object at the path under an active one.</summary>
 	protected static GameObject Find(string path)
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)) as Transform[]) {
-			Transform found = t.Find(path);
+			Transform found = t.name == path ? t : t.Find(path);
 			if (found != null) return found.gameObject;
 		}
 		return null;
