@@ -11,8 +11,7 @@ public static class Program
 {
 	public static void Main()
 	{
-		Scenes.Register();
-		Application.LoadLevel(0);
+		Start();
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
 			try {
@@ -22,6 +21,15 @@ public static class Program
 			}
 		}
 		Quit();
+	}
+
+	/// <summary>
+	/// Registers the scenes and loads the first one, as the player does at launch.
+	/// </summary>
+	public static void Start()
+	{
+		Scenes.Register();
+		Application.LoadLevel(0);
 	}
 
 	public static void Quit()
