@@ -46,7 +46,8 @@ public static class Scenes
 
 	static void Menu()
 	{
-		Game game = Game.instance;
+		// The menu scene holds the game's state machine, which starts the main menu.
+		Game.instance.enabled = true;
 		Vector3 spot = new Vector3(1.02f, 0.26f, 2.44f);
 		GameObject cam = Make("Main Camera", null, new Vector3(-0.42f, 1.67f, -1.05f));
 		cam.tag = "MainCamera";

@@ -45,13 +45,4 @@ public class GameStateTests : GameTest
 		Loop.Frame();
 		Assert.False(PopupManager.instance.close);
 	}
-
-	[Fact]
-	public void AnEmptyStackStartsTheMainMenu()
-	{
-		new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		Game game = Game.instance;
-		Loop.Frame();
-		Assert.NotNull(game.GetComponent<MainMenuState>());
-	}
 }

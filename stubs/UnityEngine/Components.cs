@@ -84,7 +84,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { name = source.name; color = source.color; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; offsets.TryGetValue(propertyName, out v); return v; }
 	}
 
 	public class Renderer : Component

@@ -95,7 +95,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
 		static readonly bool[,] ignored = new bool[32, 32];
 		static Dictionary<long, KeyValuePair<Collider, Collider>> contacts = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 		static readonly HashSet<long> triggerContacts = new HashSet<long>();
