@@ -73,9 +73,9 @@ public class CarController : AIPathFinder
                 // This skips hits on the car's own collider.
                 if (hit.transform != transform)
                 {
-                    // Brakes by 6 units/s² while blocked. The clamp in the clear branch does not
-                    // run here.
-                    speed -= 6f * Time.fixedDeltaTime;
+                    // Brakes by 6 units/s² while blocked, down to a stop. The clamp in the clear
+                    // branch does not run here.
+                    speed = Mathf.Max(speed - 6f * Time.fixedDeltaTime, 0f);
                 }
             }
             else

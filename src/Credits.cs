@@ -14,7 +14,7 @@ public class Credits : MonoBehaviour {
 
     void Update() {
         // Once the roll has risen past 3.8 on y it snaps back, so the credits loop.
-        if (transform.TransformPoint(transform.localPosition).y >= 3.8f) {
+        if (transform.position.y >= 3.8f) {
             Reset();
         }
         // Climbs one unit every six seconds whatever the frame rate.

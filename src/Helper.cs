@@ -314,6 +314,12 @@ public class helper : MonoBehaviour {
 		isTimeScaleLerping = false;
 	}
 
+	void OnDestroy()
+	{
+		// A scene load destroys the host object and stops its lerp, so the next one may run.
+		isTimeScaleLerping = false;
+	}
+
 	public static void resetTimeScale()
 	{
 		Time.timeScale = 1;
@@ -328,7 +334,7 @@ public class helper : MonoBehaviour {
 		Camera[] cameras = FindObjectsOfType(typeof(Camera)) as Camera[];
 		foreach (Camera camera in cameras)
 		{
-			if ((camera.cullingMask & (1 << layer.value)) != 0 )
+			if ((camera.cullingMask & layer.value) != 0 )
 				return camera;
 		}
 		return null;

@@ -269,6 +269,8 @@ public class MainMenuState : BasicGameState
 			return;
 		}
 		
+		// Play is detached at the tap, so a second tap before the animation starts is ignored.
+		_mainMenuView.onClickPlay -= OnClickPlay;
 		StartCoroutine(OnClickPlayAnimation());
 	}
 	
@@ -445,6 +447,10 @@ public class MainMenuState : BasicGameState
 	
 	IEnumerator DisableSettingButtons(float time){
 		yield return new WaitForSeconds(time);
+		// Settings opened again meanwhile keep their buttons.
+		if(toggleSettings){
+			yield break;
+		}
 		_mainMenuView.BtnMusic.gameObject.SetActive(false);
 		_mainMenuView.BtnBGM.gameObject.SetActive(false);
 		_mainMenuView.BtnHD.gameObject.SetActive(false);

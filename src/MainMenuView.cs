@@ -130,6 +130,7 @@ public class MainMenuView : BasicView
 	void Awake ()
 	{
 		UIEventListener.Get(BtnPlay).onClick += OnClickPlay;
+		UIEventListener.Get(BtnCustomize).onClick += OnClickCustomize;
 		UIEventListener.Get(BtnCredits).onClick += OnClickCredits;
 		UIEventListener.Get(BtnBack).onClick += OnClickBack;
 		// These three properties return the UISprite, so the listener is attached to its

@@ -101,13 +101,14 @@ public class SlotsState : BasicGameState
 		{
 			int savedIndex = GetSlotsResults(i);
 			// This local shadows the field, so the array is reached as this.multiplier. A value of
-			// 0 is the PlayerPrefs default and means nothing is saved yet.
+			// 0 is the PlayerPrefs default and means nothing is saved yet: the default shown counts.
 			float multiplier = GetMultiplierResults(i);
 			int lockBtn = GetLockedBtn(i);
 
 			_slotsview.SlotItems[i].transform.localPosition = new Vector3(0, stopPoints[savedIndex]);
 
 			if (multiplier == 0) {
+				multiplier = this.multiplier[i];
 				_slotsview.LblMulitplier [i].text = "x" + this.multiplier[i].ToString ();
 			} else {
 				_slotsview.LblMulitplier [i].text = "x" + multiplier.ToString ();
@@ -213,11 +214,16 @@ public class SlotsState : BasicGameState
 
 			lockSlotCount++;
 			SaveLockedBtn (lockSlot, 1);
+			// A locked reel's drink counts at the multiplier shown, as a reel locked at load does.
+			randMultiplier [lockSlot] = float.Parse (getMulti);
+			GetDrunkPercentage (GetSlotsResults (lockSlot), randMultiplier [lockSlot]);
 		} else {
 			sprite.spriteName = "btn_slots_unlocked";
 			lockedSlotList.Remove (lockSlot);
 			lockSlotCount--;
 			SaveLockedBtn (lockSlot, 0);
+			// Unlocking takes the reel's drink back out, so a spin does not count it twice.
+			GetDrunkPercentage (GetSlotsResults (lockSlot), -randMultiplier [lockSlot]);
 		}
 
 		_audio.play_sfx("Audio/SFX/click", this.transform.position);

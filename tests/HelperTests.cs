@@ -59,14 +59,17 @@ public class HelperTests : GameTest
 		ui.cullingMask = 1 << 5;
 		Camera world = new GameObject("World").AddComponent<Camera>();
 		world.cullingMask = 1 << 9;
-		Assert.Same(world, helper.get_camera_rendering_layer(9));
-		Assert.Same(ui, helper.get_camera_rendering_layer(5));
-		Assert.Null(helper.get_camera_rendering_layer(3));
+		Assert.Same(world, helper.get_camera_rendering_layer(1 << 9));
+		Assert.Same(ui, helper.get_camera_rendering_layer(1 << 5));
+		Assert.Null(helper.get_camera_rendering_layer(1 << 3));
 	}
 
 	[Fact]
 	public void TimeScaleLerpsToItsTargetAndResets()
 	{
+		helper.lerp_time_scale(1f, 0.8f, 1f);
+		Run(0.05f);
+		Application.LoadLevel(1);
 		helper.lerp_time_scale(1f, 0.5f, 0.2f);
 		Run(0.3f);
 		Assert.Equal(0.5f, Time.timeScale, 4);

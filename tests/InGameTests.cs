@@ -172,6 +172,12 @@ public class InGameTests : GameTest
 		float speed = car.speed;
 		Run(0.3f);
 		Assert.True(car.speed < speed);
+		// Blocked for longer than it takes to brake from top speed: the car stops, it never backs up.
+		for (int i = 0; i < 60 * 2; i++) {
+			block.transform.position = car.transform.position + car.transform.forward * 3f + new Vector3(0f, 0.7f, 0f);
+			Loop.Frame();
+		}
+		Assert.Equal(0f, car.speed);
 		block.SetActive(false);
 		// Out along the nodes, back to the first one when none are left, and out again once refilled.
 		float[] turns = { 0f, float.MaxValue, 0f };

@@ -36,7 +36,9 @@ public class MenuTests : GameTest
 	{
 		LoadMenu();
 		Do("click BtnStoryMode");
-		Run(0.45f);
+		Run(0.05f);
+		Do("click BtnStoryMode");
+		Run(0.4f);
 		Assert.Equal(new Vector3(3, 3, 3), Find("CenterAnchor/BtnStoryMode/SPHeart").transform.localScale);
 		Run(1.5f);
 		Assert.Equal(9, CharacterLife.instance.currentLifeCount);
@@ -109,7 +111,7 @@ public class MenuTests : GameTest
 		Transform roll = Find("CreditsScrollView/LblCredits").transform;
 		float highest = 0f;
 		bool loopedBack = false;
-		for (int i = 0; i < 60 * 14; i++) {
+		for (int i = 0; i < 60 * 24; i++) {
 			Loop.Frame();
 			loopedBack |= roll.localPosition.y < highest;
 			highest = Mathf.Max(highest, roll.localPosition.y);
@@ -206,7 +208,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void FacebookOpensThePageAndGameCenterClicks()
+	public void FacebookOpensThePageGameCenterClicksAndCustomizeIsForwarded()
 	{
 		LoadMenu();
 		string shown = Captured(() => Do("click BtnFacebook"));
@@ -215,5 +217,9 @@ public class MenuTests : GameTest
 		AudioSource.played.Clear();
 		Do("click BtnGameCenter");
 		Assert.Equal(new[] { "click" }, AudioSource.played);
+		GameObject customized = null;
+		(Object.FindObjectOfType(typeof(MainMenuView)) as MainMenuView).onClickCustomize = go => customized = go;
+		Do("click BtnCustomize");
+		Assert.Same(Find("TopLeftAnchor/BtnCustomize"), customized);
 	}
 }

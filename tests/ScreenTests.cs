@@ -96,6 +96,28 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
+	public void LockedReelsCountTheDrinkTheyShowOnce()
+	{
+		PlayerPrefs.SetFloat("Meters", 200f);
+		PlayerPrefs.SetInt("Slot0", 5);
+		PlayerPrefs.SetFloat("Multiplier0", 3f);
+		PlayerPrefs.SetInt("BtnLock0", 1);
+		PlayerPrefs.SetInt("Slot1", 2);
+		PlayerPrefs.SetInt("BtnLock1", 1);
+		PlayerPrefs.SetInt("Slot2", 1);
+		PlayerPrefs.SetFloat("Multiplier2", 5f);
+		NewDataController();
+		StartSlots();
+		Assert.Equal("x3", Multiplier(2));
+		Do("click LockButtons/BtnLock0");
+		Do("click LockButtons/BtnLock2");
+		Do("click BtnSpin");
+		Run(3.7f);
+		float spun = new[] { 6f, 15f, 30f, 32f, 20f, 43f }[PlayerPrefs.GetInt("Slot0")] * PlayerPrefs.GetFloat("Multiplier0");
+		Assert.Equal((spun + 30f * 3f + 15f * 5f) / 6f, GameManager.instance.drunkPercentage, 3);
+	}
+
+	[Fact]
 	public void GameOverTriesAgainOrGoesToTheMenu()
 	{
 		Scenes.Register();
