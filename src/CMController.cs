@@ -99,7 +99,7 @@ public class CMController : MonoBehaviour {
             _isWalking = false;
             // Stops the push and eases the character onto the entrance marker over the following
             // physics steps.
-            StartCoroutine(AnimtorLerp(lookAtEntrance, 2));
+            StartCoroutine(AnimatorLerp(lookAtEntrance, 2));
 
 
         }
@@ -118,7 +118,7 @@ public class CMController : MonoBehaviour {
 
     
 
-    IEnumerator AnimtorLerp(Transform target , float time)
+    IEnumerator AnimatorLerp(Transform target , float time)
     {
         while (true)
         {

@@ -130,28 +130,28 @@ public class helper : MonoBehaviour {
 		int iCoeff = 1;
 		List<int> triangleList = new List<int>();
 		triangleList.Add(1);
-		List<int> halfTriange = new List<int>();
+		List<int> halfTriangle = new List<int>();
 		for (i = 1; i <= n/2; i++)
 		{
 			// Multiplying before dividing keeps each division exact, but large n overflows int.
 			iCoeff *= (n - i + 1);
 			iCoeff /= i;
-			halfTriange.Add(iCoeff);
+			halfTriangle.Add(iCoeff);
 			triangleList.Add(iCoeff);
 		}
 		// Even-length rows mirror the whole half, while odd-length rows skip the middle term.
 		if ((n+1) % 2 == 0)
 		{
-			for (int j = halfTriange.Count - 1; j >= 0; j--)
+			for (int j = halfTriangle.Count - 1; j >= 0; j--)
 			{
-				triangleList.Add(halfTriange[j]);
+				triangleList.Add(halfTriangle[j]);
 			}
 		}
 		else
 		{
-			for (int j = halfTriange.Count - 2; j >= 0; j--)
+			for (int j = halfTriangle.Count - 2; j >= 0; j--)
 			{
-				triangleList.Add(halfTriange[j]);
+				triangleList.Add(halfTriangle[j]);
 			}
 		}
 		triangleList.Add(1);

@@ -357,7 +357,7 @@ public class InGameView : BasicView {
 		}
 	}
 
-	public GameObject LbLCleared {
+	public GameObject LblCleared {
 		get {
 			if(_lblCleared == null) {
 				_lblCleared = GetChild(LBL_CLEARED);

@@ -227,7 +227,7 @@ public class MainMenuState : BasicGameState
 		_mainMenuView.onClickPlay += OnClickPlay;
 		_mainMenuView.onClickBack += OnClickBack;
 		_mainMenuView.onClickMusic += OnClickMusic;
-		_mainMenuView.onClickVolume += OnCLickBGM;
+		_mainMenuView.onClickVolume += OnClickBGM;
 		_mainMenuView.onClickModify += OnClickModify;
 		_mainMenuView.onClickCredits += OnClickCredits;
 		_mainMenuView.onClickDone += OnClickDoneEditing;
@@ -248,7 +248,7 @@ public class MainMenuState : BasicGameState
 		_mainMenuView.onClickPlay -= OnClickPlay;
 		_mainMenuView.onClickBack -= OnClickBack;
 		_mainMenuView.onClickMusic -= OnClickMusic;
-		_mainMenuView.onClickVolume -= OnCLickBGM;
+		_mainMenuView.onClickVolume -= OnClickBGM;
 		_mainMenuView.onClickModify -= OnClickModify;
 		_mainMenuView.onClickCredits -= OnClickCredits;
 		_mainMenuView.onClickDone -= OnClickDoneEditing;
@@ -475,7 +475,7 @@ public class MainMenuState : BasicGameState
 		MusicSetting();
 	}
 	
-	void OnCLickBGM(GameObject go){
+	void OnClickBGM(GameObject go){
 		_audioManager.play_sfx("Audio/SFX/click", transform.position);
 		
 		bool b = _audioManager.isBGMOn();

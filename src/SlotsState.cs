@@ -93,7 +93,7 @@ public class SlotsState : BasicGameState
 	private void LoadSlotData()
 	{
 		// randMultiplier must hold three entries before the loop indexes it.
-		InitMulitplier();
+		InitMultiplier();
 
 		Debug.Log("Load Saved Data");
 		//slot positions
@@ -109,9 +109,9 @@ public class SlotsState : BasicGameState
 
 			if (multiplier == 0) {
 				multiplier = this.multiplier[i];
-				_slotsview.LblMulitplier [i].text = "x" + this.multiplier[i].ToString ();
+				_slotsview.LblMultiplier [i].text = "x" + this.multiplier[i].ToString ();
 			} else {
-				_slotsview.LblMulitplier [i].text = "x" + multiplier.ToString ();
+				_slotsview.LblMultiplier [i].text = "x" + multiplier.ToString ();
 			}
 
 
@@ -132,7 +132,7 @@ public class SlotsState : BasicGameState
 			// Replacing the array also makes later spins draw only x1.
 			multiplier = new float[]{1, 1, 1};
 			for (int i = 0; i < 3; i++) {
-				_slotsview.LblMulitplier [i].text = "x" + multiplier [i].ToString ();
+				_slotsview.LblMultiplier [i].text = "x" + multiplier [i].ToString ();
 			}
 		}
 
@@ -141,7 +141,7 @@ public class SlotsState : BasicGameState
 		averagePercentage = GameManager.instance.drunkPercentage;
 	}
 
-	private void InitMulitplier()
+	private void InitMultiplier()
 	{
 		randMultiplier.Add(multiplier[0]);
 		randMultiplier.Add(multiplier[1]);
@@ -197,7 +197,7 @@ public class SlotsState : BasicGameState
 	{
 		UISprite sprite = go.GetComponent<UISprite> ();
 		int lockSlot = GetLockedSlot (go.name);
-		string getMulti = _slotsview.LblMulitplier [lockSlot].text;
+		string getMulti = _slotsview.LblMultiplier [lockSlot].text;
 		getMulti = getMulti.Remove (0, 1);
 
 		// At most two reels can be locked; a third lock tap is ignored.
@@ -270,9 +270,9 @@ public class SlotsState : BasicGameState
 	IEnumerator SpinMultiplier()
 	{
 		while (spinning) {
-			for (int i = 0; i < _slotsview.LblMulitplier.Count; i++) {
+			for (int i = 0; i < _slotsview.LblMultiplier.Count; i++) {
 				if (!lockedSlotList.Contains (i)) {
-					_slotsview.LblMulitplier [i].text = "x" + multiplier [Random.Range (0, multiplier.Length)];
+					_slotsview.LblMultiplier [i].text = "x" + multiplier [Random.Range (0, multiplier.Length)];
 				}
 			}
 			yield return null;
@@ -281,7 +281,7 @@ public class SlotsState : BasicGameState
 
 	void RandomMultiplier()
 	{
-		for (int i = 0; i < _slotsview.LblMulitplier.Count; i++) {
+		for (int i = 0; i < _slotsview.LblMultiplier.Count; i++) {
 			if (!lockedSlotList.Contains (i)) {
 				int ran = UnityEngine.Random.Range(0, multiplier.Length);
 				randMultiplier [i] = multiplier [ran];
@@ -311,7 +311,7 @@ public class SlotsState : BasicGameState
 					if (!lockedSlotList.Contains (i)) {
 						lockedSlotList.Add (i);
 					}
-					_slotsview.LblMulitplier [i].text = "x" + randMultiplier [i].ToString ();
+					_slotsview.LblMultiplier [i].text = "x" + randMultiplier [i].ToString ();
 					_slotsview.SetDrunkness (GetDrunkPercentage (index, randMultiplier [i]));
 					SaveMultiplierResults (i, randMultiplier [i]);
 

@@ -130,7 +130,7 @@ public class SlotsView : BasicView {
     /// <summary>
     /// The labels are suffixed 1 to 3 under Multiplier and are filled once, in that order.
     /// </summary>
-    public List<UILabel> LblMulitplier {
+    public List<UILabel> LblMultiplier {
         get {
             if (_lblMultiplier.Count == 0) {
                 for (int x = 1; x <= 3; x++) {
