@@ -65,7 +65,7 @@ public static class Scenes
 
 		Trigger("EntranceTrigger", new Vector3(2f, 1f, 2.44f), new Vector3(0.4f, 2f, 3f));
 		Trigger("ExitTrigger", new Vector3(-3.5f, 1f, 2f), new Vector3(2f, 2f, 12f));
-		if (Characters.instance2 != null) return;
+		if (Characters.persistentInstance != null) return;
 
 		// The stage characters wait at their base and walk in along -x to the spot in view.
 		Transform entrance = Make("Entrance", null, spot).transform;

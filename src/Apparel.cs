@@ -14,9 +14,9 @@ public class Apparel : MonoBehaviour
     /// One currentIndex is shared by Head, Body and LowerBody, so each call steps from wherever the
     /// last call on any renderer left it.
     /// </summary>
-    public void ChangeColor(Renderer itemMaterial, bool isNext)
+    public void ChangeColor(Renderer itemRenderer, bool isNext)
     {
-        if (itemMaterial == null) return;  
+        if (itemRenderer == null) return;  
         if(isNext)
         {
             // With an empty colorPresets list no index is valid and the lookup below throws.
@@ -43,16 +43,16 @@ public class Apparel : MonoBehaviour
         itemColor = colorPresets[currentIndex];
         // Reading .material gives this renderer its own material copy, so other renderers keep
         // their colour.
-        itemMaterial.material.color = itemColor;
+        itemRenderer.material.color = itemColor;
     }
-    public void ChangeColor(Renderer itemMaterial, int savedIndex)
+    public void ChangeColor(Renderer itemRenderer, int savedIndex)
     {
-        if (itemMaterial == null) return;
+        if (itemRenderer == null) return;
         // savedIndex must lie between 0 and colorPresets.Count - 1.
         currentIndex = savedIndex;
 
 
         itemColor = colorPresets[currentIndex];
-        itemMaterial.material.color = itemColor;
+        itemRenderer.material.color = itemColor;
     }
 }

@@ -58,17 +58,17 @@ public class BlinkingLights : MonoBehaviour
             {
                 // Because this is sharedMaterial, every renderer using the material blinks
                 // together.
-                Color material = gameObject.GetComponent<Renderer>().sharedMaterial.color;
+                Color materialColor = gameObject.GetComponent<Renderer>().sharedMaterial.color;
 
 
                 if (!withLerp)
                 {
-                    material.a = material.a == 1 ? 0.1f : 1;
+                    materialColor.a = materialColor.a == 1 ? 0.1f : 1;
                 }
                 // The lit phase lasts 4 to 6 s and the dim phase lasts 0 to 1.2 s.
-                tInterval = material.a > 0.1f ? Random.Range(4f, 6) : Random.Range(0f, 1.2f);
+                tInterval = materialColor.a > 0.1f ? Random.Range(4f, 6) : Random.Range(0f, 1.2f);
 
-                gameObject.GetComponent<Renderer>().sharedMaterial.color = material;
+                gameObject.GetComponent<Renderer>().sharedMaterial.color = materialColor;
 
                 time = Time.time;
                 Debug.Log("randLight" + randLight);

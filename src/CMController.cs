@@ -68,7 +68,7 @@ public class CMController : MonoBehaviour {
             Debug.Log("yeah");
         }
         else
-            Characters.instance2.onBaseTransform = false;
+            Characters.persistentInstance.onBaseTransform = false;
         targetP = isExit ? lookAtExit : lookAtEntrance;
         _animator.updateMode = AnimatorUpdateMode.Normal;
         _animator.SetBool("blend", true);
@@ -147,7 +147,7 @@ public class CMController : MonoBehaviour {
         _animator.SetBool("blend", false);
         _animator.updateMode = AnimatorUpdateMode.AnimatePhysics;
 
-        Characters.instance2.onBaseTransform = true;
+        Characters.persistentInstance.onBaseTransform = true;
     
     }
     public void walkSound()

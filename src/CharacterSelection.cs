@@ -17,7 +17,7 @@ public class CharacterSelection : MonoBehaviour {
         {
             if (_characters == null)
             {
-                _characters = Characters.instance2;
+                _characters = Characters.persistentInstance;
             }
             return _characters;
         }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class Characters : MonoBehaviour {
 
-    public static Characters instance2;
+    public static Characters persistentInstance;
 
     public GameObject prevSelected;
     public List<GameObject> characterList = new List<GameObject>();
@@ -21,14 +21,14 @@ public class Characters : MonoBehaviour {
 
     void Awake()
     {
-        // instance always points at the newest Characters. instance2 keeps the first one, which
-        // survives scene loads.
+        // instance always points at the newest Characters. persistentInstance keeps the first one,
+        // which survives scene loads.
         instance = this;
 
-        if (instance2 == null)
+        if (persistentInstance == null)
         {
             DontDestroyOnLoad(gameObject);
-            instance2 = this;
+            persistentInstance = this;
         }
     }
 

@@ -34,15 +34,15 @@ public class GameOverState : BasicGameState {
    }
 
     void AddGUIListeners() {
-        GameOverView chv = view as GameOverView;
-        chv.onClickTryAgain += OnClickTryAgain;
-        chv.onClickMenu += OnClickMenu;
+        GameOverView gameOverView = view as GameOverView;
+        gameOverView.onClickTryAgain += OnClickTryAgain;
+        gameOverView.onClickMenu += OnClickMenu;
     }
 
     void RemoveGUIListeners() {
-        GameOverView chv = view as GameOverView;
-        chv.onClickTryAgain -= OnClickTryAgain;
-        chv.onClickMenu -= OnClickMenu;
+        GameOverView gameOverView = view as GameOverView;
+        gameOverView.onClickTryAgain -= OnClickTryAgain;
+        gameOverView.onClickMenu -= OnClickMenu;
     }
 
     void OnClickTryAgain(GameObject go) {

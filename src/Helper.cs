@@ -210,18 +210,18 @@ public class helper : MonoBehaviour {
 		
 		for(int i = lineLength; i<text.Length; i+=splitAt)
 		{
-			int lastTabIndex = text.LastIndexOf(" ", i);
+			int lastSpaceIndex = text.LastIndexOf(" ", i);
 			// A hard cap on iterations stops an endless loop.
 			if(deadManCounter > 1003) break;
 			
 			// When no space is in reach, it retries the same position with a window one wider, so
 			// long words stay whole.
-			if(i-lastTabIndex >= splitAt){
+			if(i-lastSpaceIndex >= splitAt){
 				i-=splitAt;
 				splitAt++;
-			}else if(lastTabIndex >= 0){
-				text = text.Substring(0, lastTabIndex) + "\n" + text.Substring(lastTabIndex, text.Length - lastTabIndex);
-				i=lastTabIndex+1;
+			}else if(lastSpaceIndex >= 0){
+				text = text.Substring(0, lastSpaceIndex) + "\n" + text.Substring(lastSpaceIndex, text.Length - lastSpaceIndex);
+				i=lastSpaceIndex+1;
 				splitAt=lineLength;
 			}
 			deadManCounter++;

@@ -92,15 +92,15 @@ public class HumanController : AIPathFinder
 				// frames.
 				if(tStampRaycast+0.1f < Time.time) {
 					tStampRaycast = Time.time;
-					Vector3 rayetup = Vector3.up*0.7f;
+					Vector3 rayYOffsetFromCenter = Vector3.up*0.7f;
 					// Five rays fanned forward from 0.7 above the pivot: straight ahead up to
 					// rayLength, 45 degrees each side up to 0.5, about 27 degrees each side up to
 					// 0.75. The first ray that hits sets hit.
-					if (Physics.Raycast(cachedTransform.position+rayetup, cachedTransform.forward, out hit, rayLength,layer)
-						||	Physics.Raycast(cachedTransform.position+rayetup, cachedTransform.forward+cachedTransform.right, out hit, 0.5f,layer)
-						||	Physics.Raycast(cachedTransform.position+rayetup, cachedTransform.forward+(cachedTransform.right*0.5f), out hit, 0.75f,layer)
-						||	Physics.Raycast(cachedTransform.position+rayetup, cachedTransform.forward-cachedTransform.right, out hit, 0.5f,layer)
-						||	Physics.Raycast(cachedTransform.position+rayetup, cachedTransform.forward-(cachedTransform.right*0.5f), out hit, 0.75f,layer)
+					if (Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, cachedTransform.forward, out hit, rayLength,layer)
+						||	Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, cachedTransform.forward+cachedTransform.right, out hit, 0.5f,layer)
+						||	Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, cachedTransform.forward+(cachedTransform.right*0.5f), out hit, 0.75f,layer)
+						||	Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, cachedTransform.forward-cachedTransform.right, out hit, 0.5f,layer)
+						||	Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, cachedTransform.forward-(cachedTransform.right*0.5f), out hit, 0.75f,layer)
 						)
 					{
 						// Ignore a ray that hits this walker's own collider.
@@ -119,7 +119,7 @@ public class HumanController : AIPathFinder
 						speed = tempSpeed;
 					}
 					
-					if (Physics.Raycast(cachedTransform.position+rayetup, cachedTransform.right, out hit, 0.75f,layer) && hit.transform!=transform)
+					if (Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, cachedTransform.right, out hit, 0.75f,layer) && hit.transform!=transform)
 					{
 						localTarget+=(hit.normal*10);
 						// Something close on the right pushes the walker left at 1 unit per
@@ -127,7 +127,7 @@ public class HumanController : AIPathFinder
 						cachedTransform.position-=(transform.right*Time.deltaTime);
 					}
 					
-					if (Physics.Raycast(cachedTransform.position+rayetup, -cachedTransform.right, out hit, 0.75f,layer) && hit.transform!=transform)
+					if (Physics.Raycast(cachedTransform.position+rayYOffsetFromCenter, -cachedTransform.right, out hit, 0.75f,layer) && hit.transform!=transform)
 					{
 						localTarget+= (hit.normal*10);
 						cachedTransform.position+=(cachedTransform.right*Time.deltaTime);

@@ -59,7 +59,7 @@ public class InGameView : BasicView {
 	private const string SP_TILT 		= "CenterAnchor/TutorialPanel/SpriteTilt";
 	private const string SP_HOLD 		= "CenterAnchor/TutorialPanel/SpriteHold";
 	
-	private const string LBL_TIMER		= "TopRightAnchor/LblMeter";
+	private const string LBL_METER		= "TopRightAnchor/LblMeter";
 	private const string SPR_BALANCE_METER 	= "CenterAnchor/SpriteBalanceMeter";
 	private const string LBL_BALANCE	= SPR_BALANCE_METER + "/LblBalance";
 
@@ -87,7 +87,7 @@ public class InGameView : BasicView {
 	private GameObject btnFacebook;
 	private GameObject btnRecalibrate;
 	
-	private UILabel lblTimer;
+	private UILabel lblMeter;
 	
 	private UILabel _lblBestDistance;
 	private UILabel _lblDistance;
@@ -285,12 +285,12 @@ public class InGameView : BasicView {
 
 	public UILabel LblMeter {
 		get {
-			if(lblTimer == null) {
-				// The label is found under LBL_TIMER but exposed as LblMeter. If the node has no
-				// UILabel, GetComponent returns null and the lookup is repeated on every access.
-				lblTimer = GetChild(LBL_TIMER).GetComponent<UILabel>();
+			if(lblMeter == null) {
+				// If the node has no UILabel, GetComponent returns null and the lookup is repeated on
+				// every access.
+				lblMeter = GetChild(LBL_METER).GetComponent<UILabel>();
 			}
-			return lblTimer;
+			return lblMeter;
 		}
 	}
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class LoadMainMenu : MonoBehaviour
 {
-	GameObject g;
+	GameObject cameraFade;
 	bool tap;
 	
 	/// <summary>
@@ -11,9 +11,9 @@ public class LoadMainMenu : MonoBehaviour
 	/// </summary>
 	void Start (){
 		// Fade in the scene
-		g= iTween.CameraFadeAdd();
-		g.transform.parent = transform;
-		g.layer = 5;
+		cameraFade = iTween.CameraFadeAdd();
+		cameraFade.transform.parent = transform;
+		cameraFade.layer = 5;
 		StartCoroutine(LoadMainMenuScene());
 	}
 	

@@ -16,7 +16,7 @@ public class MainMenuState : BasicGameState
 	private TransitionManager _transition;
 	private MainMenuView _mainMenuView;
 	
-	private Vector3 cameraOriginalPosition;
+	private Vector3 cameraRotation;
 	private Vector3 cameraPos;
 
 	private Characters _characters;
@@ -90,12 +90,10 @@ public class MainMenuState : BasicGameState
 		// The camera is placed one fixed step after start, not in OnStart itself. cameraPos is
 		// kept because Done and Back tween the camera back to it.
 		yield return new WaitForFixedUpdate();
-		// Despite its name, this vector is used below as Euler angles for the camera's rotation,
-		// not as a position.
-		cameraOriginalPosition = new Vector3(-1.45f, 19.23f, 8f);
+		cameraRotation = new Vector3(-1.45f, 19.23f, 8f);
 		cameraPos = new Vector3(-0.42f, 1.67f, -1.05f);
 		Camera.main.gameObject.transform.localPosition = cameraPos;
-		Camera.main.gameObject.transform.localRotation = Quaternion.Euler(cameraOriginalPosition);
+		Camera.main.gameObject.transform.localRotation = Quaternion.Euler(cameraRotation);
 	}
 
 	private void Init(){
@@ -143,7 +141,7 @@ public class MainMenuState : BasicGameState
 		_gManager = GameManager.instance;
 		_charLife = CharacterLife.instance;
 		_transition = TransitionManager.instance;
-		_characters = Characters.instance2;
+		_characters = Characters.persistentInstance;
 		_audioManager = static_audiomanager.getInstance;
 		
 		_mainMenuView.LblLifeCount.text = _charLife.currentLifeCount.ToString();

@@ -23,7 +23,7 @@ public class RagdollScript : MonoBehaviour {
         SetKinematic(true);
 	}
 
-    IEnumerator FUK()
+    IEnumerator EnableRagdoll()
     {
         yield return new WaitForFixedUpdate();
         SetKinematic(false);

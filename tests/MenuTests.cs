@@ -131,21 +131,21 @@ public class MenuTests : GameTest
 		Run(1.1f);
 		Assert.Equal(-105f, Find("CharacterScrollView/Character1").transform.localPosition.x, 2);
 		Do("click CharacterScrollView/Character2");
-		GameObject derek = Characters.instance2.characterList[0], gwen = Characters.instance2.characterList[1];
+		GameObject derek = Characters.persistentInstance.characterList[0], gwen = Characters.persistentInstance.characterList[1];
 		Assert.True(gwen.activeSelf);
 		Do("click CharacterScrollView/Character1");
 		Assert.Equal("GWEN", Text(CHARACTER + "LblName"));
 		Run(4f);
 		Assert.False(derek.activeSelf);
-		Assert.True(Characters.instance2.onBaseTransform);
+		Assert.True(Characters.persistentInstance.onBaseTransform);
 		Assert.True((gwen.transform.position - new Vector3(1.02f, 0.26f, 2.44f)).magnitude <= 0.2f);
 		Assert.Equal(1, DataController.instance.ActiveCharIndex);
 		Assert.Equal(1, GameManager.instance.selectedCharIndex);
 
 		Do("click CharacterScrollView/Character3");
 		Assert.Equal("Walk 10000m to unlock.", Text(CHARACTER + "LblUnlockDescription"));
-		Assert.Equal(1, Characters.instance2.activeCharIndex);
-		Assert.False(Characters.instance2.characterList[2].activeSelf);
+		Assert.Equal(1, Characters.persistentInstance.activeCharIndex);
+		Assert.False(Characters.persistentInstance.characterList[2].activeSelf);
 	}
 
 	[Fact]
@@ -156,7 +156,7 @@ public class MenuTests : GameTest
 		LoadMenu();
 		Do("click BtnCharacterSelect");
 		Do("click BtnBack");
-		Assert.Equal(0, Characters.instance2.activeCharIndex);
+		Assert.Equal(0, Characters.persistentInstance.activeCharIndex);
 		Assert.Equal(0, GameManager.instance.selectedCharIndex);
 		Assert.False(Find("CharacterScrollView/Character1/BtnBack").activeSelf);
 	}
@@ -177,7 +177,7 @@ public class MenuTests : GameTest
 		Loop.Reset();
 		NewDataController();
 		LoadMenu();
-		Apparel apparel = Characters.instance2.characterList[0].GetComponent<Apparel>();
+		Apparel apparel = Characters.persistentInstance.characterList[0].GetComponent<Apparel>();
 		Assert.Equal(Color.red, apparel.Head.material.color);
 		Assert.Equal(Color.green, apparel.Body.material.color);
 	}
