@@ -38,7 +38,6 @@ public class AccelerometerCalibration {
 	/// </param>
 	public static Vector3 FixAcceleration(Vector3 acceleration) {
 		// A pure rotation, so the vector's length is kept.
-		Vector3 fixedAccel = calibrationQuaternion * acceleration;
-		return fixedAccel;
+		return calibrationQuaternion * acceleration;
 	}
 }

@@ -39,7 +39,7 @@ public static class CopyComponent
     public static T AddComponent<T>(this GameObject go, T toAdd) where T : Component
     {
         // The component is added before the copy, so it stays on go even when the copy fails.
-        return go.AddComponent<T>().GetCopyOf(toAdd) as T;
+        return go.AddComponent<T>().GetCopyOf(toAdd);
     }
 }
 

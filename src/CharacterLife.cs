@@ -119,7 +119,7 @@ public class CharacterLife : MonoBehaviour {
 			int lifeCounttoAdd = 0;
 			if(totalTimeDiff >= regenTimeInSecs){
 				// Rounds down, so 650 s away with 300 s per life adds 2 lives.
-				lifeCounttoAdd = (int)(Mathf.FloorToInt(totalTimeDiff / regenTimeInSecs));
+				lifeCounttoAdd = Mathf.FloorToInt(totalTimeDiff / regenTimeInSecs);
 			}
 
 			SaveTimeDiff(totalTimeDiff);

@@ -121,8 +121,6 @@ public class SlotsView : BasicView {
     }
 
     public void SetDrunkness(float value) {
-        float percentage = value / 100f * 100f;
-
         // The value is shown as given, rounded to a whole number, so 42.6 becomes "43% DRUNKNESS".
         lblDrunkness.text = value.ToString("0") + "% DRUNKNESS";
     }
